@@ -1,0 +1,52 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using ScratchpadCalculator;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Algebrapad.Tests
+{
+	// Builds the forms as FormParent.Main does and reaches their private members and handlers.
+	static class Forms
+	{
+		public static FormParent Start()
+		{
+			FormParent parent = new FormParent();
+			parent.Show();
+			return parent;
+		}
+
+		public static FormChild Child(FormParent parent)
+		{
+			return (FormChild)parent.ActiveMdiChild;
+		}
+
+		public static T Get<T>(object target, string field)
+		{
+			return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
+		}
+
+		public static object Call(object target, string method, params object[] arguments)
+		{
+			try
+			{
+				return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(target, arguments);
+			}
+			catch (TargetInvocationException e)
+			{
+				throw e.InnerException;
+			}
+		}
+
+		// Types the lines into the active document and runs Evaluate All on it.
+		public static string[] Evaluate(FormParent parent, params string[] lines)
+		{
+			FormChild child = Child(parent);
+			child.rTBInput.Text = string.Join("\n", lines);
+			child.menuItemEvaluate_Click(child, EventArgs.Empty);
+			return child.rTBInput.Lines;
+		}
+	}
+}
