@@ -848,7 +848,7 @@ namespace ScratchpadCalculator
 						
 					if (equalsInLine >= 0 && varKeyword < 0 && funct < 0)			//there is an equals sign and no var or funct keywords
 					{
-						varTest = findUserFunct(rtbLines[i], numberUserVars, UserVarList, ref whichVar);		//is the left side also a userdefined var? whichVar will not be changed by this function
+						varTest = findUserFunct(rtbLines[i].Substring(0, equalsInLine), numberUserVars, UserVarList, ref whichVar);		//is the left side also a userdefined var? whichVar will not be changed by this function
 						if (varTest != null)															//if there was a userdef variable on the left side of the statement
 						{
 							//Assignment Operator Computations. Any equation containing the ':='assignment operator and a previously user-defined variable name on the left will reassign the value of the variable to the right side of the equals sign.
@@ -903,7 +903,7 @@ namespace ScratchpadCalculator
 										nextAssign = rtbLines.Length;
 
 								for (int j = i + 1; j < nextAssign ; j++)			//cycle through lines and sub in new definition but not in this value
-									replaceNameWithValue(ref rtbLines[j], UserVarList, numberUserVars);
+									replaceNameWithValue(ref rtbLines[j], new UserDefVar [] { varTest }, 1);	//only the assigned variable, as the other assignments do
 							}
 						} //else nothing
 					}
@@ -1043,7 +1043,7 @@ namespace ScratchpadCalculator
 						}
 					}
 
-					string removable = "+-*/=<>#()'' ";					//characters to remove from the string during each step
+					string removable = "+-*/=<>#()'' ,";					//characters to remove from the string during each step
 					string stringCompareAcceptable = "";												//holds the position that is adjacent to the variable name
 
 					//FIND-FIRST-INSTANCE //this is like is in IndexOf except it is case sensitive and returns -1 if there is no match
@@ -1121,7 +1121,7 @@ namespace ScratchpadCalculator
 						}
 						thisVar.Name = textValue;
 
-						thisVar.Definition = rtbLines[i].Substring(E + 1, rtbLines[i].Length - (E + 1));
+						thisVar.Definition = rtbLines[i].Substring(E + 1, comment - (E + 1));
 						int equals = thisVar.Definition.IndexOf("=");											//identify the variable assignment
 						if (equals >= 0) {
 							string msg = "Variables cannot have two equals signs in their definition. The variable named " + thisVar.Name + " on line " + (i + 1) + " is being ignored.";
@@ -1907,7 +1907,7 @@ namespace ScratchpadCalculator
 					}
 				}
 
-				if (Char.IsPunctuation(definition, i))
+				if (Char.IsPunctuation(definition, i) || Char.IsSymbol(definition, i))
 					foundPuctSinceFirstNS = true;
 
 				if (Char.IsWhiteSpace(definition, i))
@@ -1991,7 +1991,7 @@ namespace ScratchpadCalculator
 				{
 					string objectName = array[loop].Name.Trim();	//cast the name of the character into a string
 
-					string removable = "+-*/=:<>#()'' ";					//characters to remove from the string during each step
+					string removable = "+-*/=:<>#()'' ,";					//characters to remove from the string during each step
 					string stringCompareAcceptable = "";												//holds the position that is adjacent to the variable name
 					int whereBegin = replacee.IndexOf(objectName, 0, commentValue);					//FIND-FIRST-INSTANCE //this is like is in IndexOf except it is case sensitive and returns -1 if there is no match
 
@@ -2439,7 +2439,7 @@ namespace ScratchpadCalculator
 						
 					if (equalsInLine >= 0 && varKeyword < 0 && funt < 0)						//there is an equals sign and no var or funct keywords
 					{
-						varTest = findUserFunct(lines[i], listLength, list, ref whichVar);		//is the left side also a userdefined var? whichVar will not be changed by this function
+						varTest = findUserFunct(lines[i].Substring(0, equalsInLine), listLength, list, ref whichVar);		//is the left side also a userdefined var? whichVar will not be changed by this function
 						if (varTest == findVar)													//yes, left side is a user def var equivalent
 							return i;															//return the index of the line with assignment. A first-come-first-serve model.
 					}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 using ScratchpadCalculator;
@@ -38,6 +39,35 @@ namespace Algebrapad.Tests
 			{
 				throw e.InnerException;
 			}
+		}
+
+		// Runs the action, answering each message box it shows with the answer; returns the boxes' texts.
+		public static List<string> Answering(DialogResult answer, Action action)
+		{
+			List<string> shown = new List<string>();
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form.GetType().Name == "MessageBoxForm" && form.Visible && form.DialogResult == DialogResult.None)
+					{
+						shown.Add(Get<string>(form, "msgbox_text"));
+						form.DialogResult = answer;
+						break;
+					}
+			};
+			timer.Start();
+			try
+			{
+				action();
+			}
+			finally
+			{
+				timer.Stop();
+				timer.Dispose();
+			}
+			return shown;
 		}
 
 		// Types the lines into the active document and runs Evaluate All on it.
