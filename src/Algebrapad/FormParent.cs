@@ -1514,7 +1514,7 @@ namespace ScratchpadCalculator
 					{
 						break;
 					}
-					if(array.IndexOf(",",i,(posInitSup -i)) >= 0) // if there is a , then it doesn't need to be inserted
+					if(array.IndexOfAny(",+-*/=<> ".ToCharArray(),i,(posInitSup -i)) >= 0) // if there is a , an operator or a space, then it doesn't need to be inserted
 					{
 						i++;
 						break;

@@ -26,7 +26,12 @@ namespace Algebrapad.Tests
 
 		public static T Get<T>(object target, string field)
 		{
-			return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
+			for (Type type = target.GetType(); ; type = type.BaseType)
+			{
+				FieldInfo info = type.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+				if (info != null)
+					return (T)info.GetValue(target);
+			}
 		}
 
 		public static object Call(object target, string method, params object[] arguments)
@@ -41,8 +46,9 @@ namespace Algebrapad.Tests
 			}
 		}
 
-		// Runs the action, answering each message box it shows with the answer; returns the boxes' texts.
-		public static List<string> Answering(DialogResult answer, Action action)
+		// Runs the action, answering each message box it shows with the answer, and the file dialog, if one
+		// is given, as a user does: types the path and presses its Open or Save button. Returns the boxes' texts.
+		public static List<string> Answering(DialogResult answer, Action action, FileDialog dialog = null, string path = null)
 		{
 			List<string> shown = new List<string>();
 			Timer timer = new Timer();
@@ -54,8 +60,13 @@ namespace Algebrapad.Tests
 					{
 						shown.Add(Get<string>(form, "msgbox_text"));
 						form.DialogResult = answer;
-						break;
+						return;
 					}
+				if (dialog != null && Get<Form>(dialog, "form").Visible)
+				{
+					Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+					Get<Button>(dialog, "openSaveButton").PerformClick();
+				}
 			};
 			timer.Start();
 			try
