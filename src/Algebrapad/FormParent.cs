@@ -1827,9 +1827,10 @@ namespace ScratchpadCalculator
 		{
 			bool cancel = false;
 			FormChild currentChild = new FormChild();
-			for(int i = 0; i < MdiChildren.Length; i ++)
+			Form [] children = MdiChildren;			//closing a window takes it out of MdiChildren
+			for(int i = 0; i < children.Length; i ++)
 			{
-				currentChild = (FormChild)MdiChildren[i];
+				currentChild = (FormChild)children[i];
 				currentChild.Activate();
 				closeDocument(ref currentChild, ref cancel, sender, e);
 				if(cancel)
@@ -1844,6 +1845,7 @@ namespace ScratchpadCalculator
 		{		
 			// closing the window:
 			toBeClosed.Close();
+			cancel = !toBeClosed.IsDisposed;		//the window stays open when the user cancels
 			
 		}
 
