@@ -46,9 +46,9 @@ namespace Algebrapad.Tests
 			}
 		}
 
-		// Runs the action, answering each message box it shows with the answer, and the file dialog, if one
-		// is given, as a user does: types the path and presses its Open or Save button. Returns the boxes' texts.
-		public static List<string> Answering(DialogResult answer, Action action, FileDialog dialog = null, string path = null)
+		// Runs the action, answering each message box it shows with the answer, and the dialog, if one is
+		// given, with answerDialog each time it shows. Returns the message boxes' texts.
+		public static List<string> Answering(DialogResult answer, Action action, CommonDialog dialog = null, Action answerDialog = null)
 		{
 			List<string> shown = new List<string>();
 			Timer timer = new Timer();
@@ -63,10 +63,7 @@ namespace Algebrapad.Tests
 						return;
 					}
 				if (dialog != null && Get<Form>(dialog, "form").Visible)
-				{
-					Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
-					Get<Button>(dialog, "openSaveButton").PerformClick();
-				}
+					answerDialog();
 			};
 			timer.Start();
 			try
@@ -79,6 +76,23 @@ namespace Algebrapad.Tests
 				timer.Dispose();
 			}
 			return shown;
+		}
+
+		// Answers a file dialog as a user does: types each path in turn and presses Open or Save; then Cancel.
+		public static Action Choose(FileDialog dialog, params string[] paths)
+		{
+			Queue<string> left = new Queue<string>(paths);
+			return delegate
+			{
+				if (left.Count == 0)
+				{
+					Get<Button>(dialog, "cancelButton").PerformClick();
+					return;
+				}
+				Get<ComboBox>(dialog, "fileNameComboBox").Text = left.Dequeue();
+				Button openSave = Get<Button>(dialog, "openSaveButton");
+				openSave.BeginInvoke((MethodInvoker)openSave.PerformClick);		//after the timer's tick, so that it can answer the boxes that the click shows
+			};
 		}
 
 		// Types the lines into the active document and runs Evaluate All on it.
