@@ -22,8 +22,8 @@ namespace Algebrapad.Tests
 
 		static List<string> SaveAs(FormParent parent, params string[] paths)
 		{
-			return Forms.Answering(DialogResult.OK, delegate { Forms.Call(parent, "menuItemSaveAs_Click", parent, EventArgs.Empty); },
-				Forms.Get<SaveFileDialog>(parent, "saveFileDialog1"), Forms.Choose(Forms.Get<SaveFileDialog>(parent, "saveFileDialog1"), paths));
+			SaveFileDialog save = Forms.Get<SaveFileDialog>(parent, "saveFileDialog1");
+			return Forms.Answering(DialogResult.OK, delegate { Forms.Call(parent, "menuItemSaveAs_Click", parent, EventArgs.Empty); }, save, Forms.Choose(save, paths));
 		}
 
 		static void Open(FormParent parent, string path, int filterIndex)
