@@ -1703,6 +1703,7 @@ namespace ScratchpadCalculator
 				printerSettings = printDialog1.PrinterSettings;
 				try
 				{
+					printDocument1.PrintController = new StandardPrintController();		//Mono's print preview leaves its own controller on the document
 					printDocument1.Print();		//the print button calls the printPagePrint event handler associated with print()
 				}
 				catch (System.Exception exce)
@@ -1727,6 +1728,7 @@ namespace ScratchpadCalculator
 
 		public void menuItemPrintPreview_Click(object sender, System.EventArgs e)
 		{
+			printDocument1.PrintController = new StandardPrintController();		//Mono's print preview leaves its own controller on the document
 			printPreviewDialog1.ShowDialog();
 		}
 		#endregion

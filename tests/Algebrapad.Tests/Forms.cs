@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Reflection;
 using System.Windows.Forms;
 using ScratchpadCalculator;
@@ -47,8 +48,8 @@ namespace Algebrapad.Tests
 		}
 
 		// Runs the action, answering each message box it shows with the answer, and the dialog, if one is
-		// given, with answerDialog each time it shows. Returns the message boxes' texts.
-		public static List<string> Answering(DialogResult answer, Action action, CommonDialog dialog = null, Action answerDialog = null)
+		// given (a common dialog or a form), with answerDialog each time it shows. Returns the message boxes' texts.
+		public static List<string> Answering(DialogResult answer, Action action, Component dialog = null, Action answerDialog = null)
 		{
 			List<string> shown = new List<string>();
 			Timer timer = new Timer();
@@ -62,7 +63,7 @@ namespace Algebrapad.Tests
 						form.DialogResult = answer;
 						return;
 					}
-				if (dialog != null && Get<Form>(dialog, "form").Visible)
+				if (dialog != null && (dialog as Form ?? Get<Form>(dialog, "form")).Visible)
 					answerDialog();
 			};
 			timer.Start();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;
 using System.Linq;
+using System.Windows.Forms;
 using ScratchpadCalculator;
 using Xunit;
 
@@ -43,6 +44,31 @@ namespace Algebrapad.Tests
 				pageEnds.Clear();
 				document.Print();
 				Assert.Equal(firstTime, pageEnds.ToArray());
+			}
+		}
+
+		[Fact]
+		public void PrintAndPrintPreviewEachLayOutTheirOwnPagesInEitherOrder()
+		{
+			using (FormParent parent = Forms.Start())
+			{
+				FormChild child = Forms.Child(parent);
+				PrintDocument document = Forms.Get<PrintDocument>(child, "printDocument1");
+				PrintDialog print = Forms.Get<PrintDialog>(child, "printDialog1");
+				PrintPreviewDialog preview = Forms.Get<PrintPreviewDialog>(child, "printPreviewDialog1");
+				List<bool> pages = new List<bool>();		//whether each page went to a preview
+				document.PrintPage += delegate { pages.Add(document.PrintController.IsPreview); };
+				Action printPreview = delegate
+				{
+					int before = pages.Count;
+					Forms.Answering(DialogResult.OK, delegate { child.menuItemPrintPreview_Click(child, EventArgs.Empty); }, preview, delegate { if (pages.Count > before) preview.Close(); });		//once it has its pages
+				};
+				Action printOK = delegate { Forms.Answering(DialogResult.OK, delegate { child.menuItemPrint_Click(child, EventArgs.Empty); }, print, delegate { Forms.Call(print, "OnClickOkButton", print, EventArgs.Empty); }); };
+
+				printOK();
+				printPreview();
+				printOK();
+				Assert.Equal(new bool[] { false, true, false }, pages.ToArray());
 			}
 		}
 	}
