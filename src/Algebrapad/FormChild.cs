@@ -1029,7 +1029,7 @@ namespace ScratchpadCalculator
 			//cycle through the entire array replacing all instances of the variable name with its value, if it has one.
 			for (int loopArray = 0; loopArray < size ; loopArray++)						//cycle through the array and replace every instance of the variable being caution-asserted with its value
 			{
-				if (array[loopArray] != null)			// if this is not an empty slot in the array
+				if (array[loopArray] != null && array[loopArray].Value != null)			// if this is not an empty slot in the array, and the variable has a value to put in
 				{
 					string objectName = array[loopArray].Name.Trim();	//cast the name of the character into a string
 					string objectSubValue = array[loopArray].Value;		//get the value to be substituted in
@@ -1167,8 +1167,9 @@ namespace ScratchpadCalculator
 								scratchpadError(msg);
 							}
 						}
-						catch (Exception)
+						catch (Exception exce)
 						{
+							scratchpadError(exce.Message);
 							continue;
 						}
 					}
@@ -1184,7 +1185,7 @@ namespace ScratchpadCalculator
 					int openOpenParInLine = 0;
 					if (openParInLine > 0)
 					openOpenParInLine = rtbLines[i].IndexOf("(", openParInLine + 1, comment - (openParInLine + 1));	//find the secondary open parenthesis which may affect the balance of the intiial outher ones
-					int closeParInLine = rtbLines[i].IndexOf(")", openParInLine, comment - openParInLine);		//the initial close parenthesis define the input value
+					int closeParInLine = openParInLine < 0 ? -1 : rtbLines[i].IndexOf(")", openParInLine, comment - openParInLine);		//the initial close parenthesis define the input value
 					if (closeParInLine <= 0) {
 						scratchpadError("The user-defined function doesn't have a proper initial parentheses.");
 					}
@@ -1193,17 +1194,20 @@ namespace ScratchpadCalculator
 						if (openOpenParInLine > closeParInLine || openOpenParInLine > equalsInFunct)
 							break;
 
-						closeParInLine = rtbLines[i].IndexOf(")", closeParInLine, comment - closeParInLine);
+						closeParInLine = rtbLines[i].IndexOf(")", closeParInLine + 1, comment - (closeParInLine + 1));
 						if (closeParInLine <= 0) {
 							scratchpadError("The user-defined function doesn't have a proper initial parentheses.");
 						}
+						openOpenParInLine = rtbLines[i].IndexOf("(", openOpenParInLine + 1, comment - (openOpenParInLine + 1));	//the next open parenthesis, balanced by the next close one
 					}
+					if (closeParInLine <= 0)
+						continue;														//without its parentheses the line defines no function
 
 					UserDefVar thisFunct = new UserDefVar();							//create a new function
 						thisFunct.definedOnLine = i;									//the definedOnLine is not robust, but cannot parse a function otherwise and doesn't matter for the definition of a function, only for the variables inside.
 
 					int numInterior = 0;									//number of the variables inside the funct the user inputs with the funct
-					int commaInLine = rtbLines[i].IndexOf(",", openParInLine + 1, comment - (openParInLine + 1));	//if there is more than one comma they have to be found 
+					int commaInLine = rtbLines[i].IndexOf(",", openParInLine + 1, closeParInLine - (openParInLine + 1));	//if there is more than one comma they have to be found 
 					int start = openParInLine + 1;
 					if (commaInLine >= 0)
 					{
@@ -1211,17 +1215,17 @@ namespace ScratchpadCalculator
 						while (commaInLine >= 0)
 						{
 							int commaInLine2;										//outer layers of separate () parentheses contend for commas
-							if (rtbLines[i].Length > commaInLine + 1 && comment > commaInLine + 1)
-								commaInLine2 = rtbLines[i].IndexOf(",", commaInLine + 1, comment - (commaInLine + 1));
+							if (rtbLines[i].Length > commaInLine + 1 && closeParInLine > commaInLine + 1)
+								commaInLine2 = rtbLines[i].IndexOf(",", commaInLine + 1, closeParInLine - (commaInLine + 1));
 							else
 								commaInLine2 = -1;
 
-							if (commaInLine2 >= 0) {
-								interiorNames[numInterior] = rtbLines[i].Substring(start, commaInLine2 - start);
-								start = commaInLine;
+							interiorNames[numInterior] = rtbLines[i].Substring(start, commaInLine - start);		//the name before this comma
+							start = commaInLine + 1;
+							if (commaInLine2 < 0) {
+								numInterior++;
+								interiorNames[numInterior] = rtbLines[i].Substring(start, closeParInLine - start);	//the last name, before the close parenthesis
 							}
-							else
-								interiorNames[numInterior] = rtbLines[i].Substring(start, closeParInLine - start);
 							commaInLine = commaInLine2;
 							numInterior++;
 						}
@@ -1937,8 +1941,12 @@ namespace ScratchpadCalculator
 			if (equalsInLine < 0)
 				equalsInLine = comment;
 
+			int callAt = 0;																		//where the call of this function starts on the line
+			findUserFunct(functLine, 1, new UserDefVar [] { thisFunct }, ref callAt);
+			string functCall = functLine.Substring(callAt);										//the call and what follows it
+
 			int openParInLine = -1, nextOpenParInLine = 0, closeParInLine = -1;
-			bool foundParentheses = findParenthesesBeginAndEnd(functLine, comment, ref openParInLine, ref nextOpenParInLine, ref closeParInLine);
+			bool foundParentheses = findParenthesesBeginAndEnd(functCall, comment - callAt, ref openParInLine, ref nextOpenParInLine, ref closeParInLine);
 			if (!foundParentheses)
 			{
 				scratchpadError("The user-defined function doesn't have a proper initial parentheses.");
@@ -1948,7 +1956,7 @@ namespace ScratchpadCalculator
 			if (closeParInLine - (openParInLine + 1) <= 0)
 				return;
  
-			string funtInput = functLine.Substring(openParInLine + 1, closeParInLine - (openParInLine + 1));
+			string funtInput = functCall.Substring(openParInLine + 1, closeParInLine - (openParInLine + 1));
 			UserDefVar newVariable = new UserDefVar();
 				newVariable.Name = thisFunct.InteriorVar[0];		//the funct variable has one interior var, which is defined as being the newVariable.
 				//remember that the variable that has been determined as a user function, and value of the input (other than 1) is not loaded yet. it's in functLine still.
@@ -1971,7 +1979,7 @@ namespace ScratchpadCalculator
 
 			
 			string textFunct = functLine.Substring(0, equalsInLine);
-			string textCombined_Function_and_Definition = textDef.Replace(textFunct, textDef);
+			string textCombined_Function_and_Definition = textFunct.Replace(functCall.Substring(0, closeParInLine + 1), "(" + textDef + ")");	//the call gives way to its definition
 
 			functLine = textCombined_Function_and_Definition + textLine;
 		}
@@ -2027,8 +2035,8 @@ namespace ScratchpadCalculator
 						}
 						else														//this is not a variable, as the characters where objectName is located are not matching acceptable operators.
 						{
-							if (replacee.Length > 0 && replacee.Length > whereBegin + 1 && whereBegin + 1 + commentValue < replacee.Length) //Note: the whereBegin + 1 is required to continue, +comment prevents commented (not //) searches
-								whereBegin = replacee.IndexOf(objectName, whereBegin + 1, commentValue);
+							if (replacee.Length > 0 && replacee.Length > whereBegin + 1 && whereBegin + 1 < commentValue) //Note: the whereBegin + 1 is required to continue, comment prevents commented (not //) searches
+								whereBegin = replacee.IndexOf(objectName, whereBegin + 1, commentValue - (whereBegin + 1));
 							else
 								break;
 						}
@@ -2058,7 +2066,7 @@ namespace ScratchpadCalculator
 					//if there is an iteration operator, there isn't going to be a proper definition for this variable
 					int whileInLine = array[loop].Definition.IndexOf(" while ", 0, comment);
 					if (whileInLine >= 0)
-						return;
+						continue;
 
 					//reparse every variable that does not have an interior variable defined
 					UserDefVar [] trialArray = new UserDefVar [varArraySize];
@@ -2140,6 +2148,8 @@ namespace ScratchpadCalculator
 		private bool findParenthesesBeginAndEnd(string functLine, int comment, ref int firstOpenPar, ref int nextOpenPar, ref int nextClosedPar)
 		{
 			firstOpenPar = functLine.IndexOf("(", 0, comment);			//find the parenthesis to know how many characters follow funct
+			if (firstOpenPar < 0)
+				return false;
 			nextOpenPar = 0;											//a trap for the while loop below
 			if (firstOpenPar >= 0 && functLine.Length > firstOpenPar + 1 && comment - (firstOpenPar + 1) > 0)
 				nextOpenPar = functLine.IndexOf("(", firstOpenPar + 1, comment - (firstOpenPar + 1));	//find the secondary open parenthesis which may affect the balance of the forward outher ones
@@ -2236,6 +2246,8 @@ namespace ScratchpadCalculator
 			{
 				scratchpadError(parse.Message);
 			}
+			if (opCodeTemp == null)								//no condition to iterate on
+				return null;
 
 			//find the user-defined userfunct at the body of the while(){}
 			string whileBody = line.Substring(openPar, (closePar + 1) - openPar);
@@ -2253,6 +2265,7 @@ namespace ScratchpadCalculator
 				int outLength = -1, newOpenPar = -1, newClosedPar = -1;
 				findParenthesesBeginAndEnd(functInWhile, functInWhile.Length, ref outLength, ref newOpenPar, ref newClosedPar);
 				string functPars = functInWhile.Substring(newClosedPar + 1);
+				functInWhile = functInWhile.Substring(0, newClosedPar + 1);					//the call alone; what follows it goes back after it below
 					
 				string functAssign = whileBody.Substring(0, whichUserFunctTester2);		//isolate whether there is an assignment operator before the userdef function
 				userFunctToParseable(ref functInWhile, wasDefinedAsUserFunctTester2, numberUserVars, UserVarList, numberUserFuncts, UserFunctList);

@@ -39,6 +39,11 @@ namespace Algebrapad.Tests
 		[InlineData("= 9", "var x = 3", "pow(x,2)")]
 		[InlineData("= 1.89", "var x = 3", "log(8,x)")]
 		[InlineData("= 9", "funct f(a) = pow(a,2)", "f(3)")]
+		[InlineData("= 40", "funct f(a) = a*10", "sin(0) + 2*f(2)")]
+		[InlineData("= 23.14", "funct p(a) = a*10", "pi + p(2)")]
+		[InlineData("= 6", "funct f(a, b) = a*2", "f(3)")]
+		[InlineData("= 2", "funct f(g(a)) = 2", "f(5)")]
+		[InlineData("= 7", "funct g(a) = a*2", "funct h(a) = 1 + g(a)", "var n = 1", "funct w(a) = (n := n*2) while n < a", "h(3)")]
 		public void VariablesAndFunctionsSubstitute(string result, params string[] document)
 		{
 			using (FormParent parent = Forms.Start())
@@ -96,6 +101,10 @@ namespace Algebrapad.Tests
 		[InlineData("Variables cannot be named \"var\"", "var var = 1")]
 		[InlineData("Variables cannot have two equals signs", "var x = 1 = 2")]
 		[InlineData("Some of your variable names may duplicate", "y + 1")]
+		[InlineData("Some of your variable names may duplicate", "var y = q + 1", "y + 1")]
+		[InlineData("The user-defined function doesn't have a proper initial parentheses", "funct f a = 2")]
+		[InlineData("The user-defined function doesn't have a proper initial parentheses", "funct f(a) = a*10", "f + 1")]
+		[InlineData("Syntax error", "var x = 1", "(x := x*2) while x <")]
 		public void MistakesShowTheirMessage(string message, params string[] document)
 		{
 			using (FormParent parent = Forms.Start())
