@@ -1051,6 +1051,7 @@ namespace ScratchpadCalculator
 							string message = "The program was unable to open the file.";
 							string o1 = message + openException1.ToString();
 							MessageBox.Show(o1, "Algebrapad", MessageBoxButtons.OK, MessageBoxIcon.Error);
+							break;
 						}
 						string[] orgTextInput = new string[LinesUsed];
 						string[] outTextInput = new string[LinesUsed];
@@ -1198,6 +1199,10 @@ namespace ScratchpadCalculator
 					int supPowPos = tempText.IndexOf("pow(");
 					int supPowClosedWithSubChar = tempText.LastIndexOf(")");
 					int tempPowClosedWithSubChar = supPowClosedWithSubChar;
+					if(tempText.IndexOf(",", supPowPos) < 0 || supPowClosedWithSubChar < supPowPos)
+					{
+						break;		// not a whole pow(,): the rest stays as it is
+					}
 
 					while(tempText.IndexOf("pow(", (supPowPos + 4), supPowClosedWithSubChar - (supPowPos + 4)) >= 0)
 					{
@@ -1291,6 +1296,7 @@ namespace ScratchpadCalculator
 				Temp[i] = Temp[i].Replace("<body>", "");
 				if(Temp[i] == "")
 				{
+					Temp[i] = null;		// a blank line is left out
 					linesUnused++;
 					continue;
 				}
@@ -1299,6 +1305,7 @@ namespace ScratchpadCalculator
 				Temp[i] = Temp[i].Replace("</html>", "");
 				if(Temp[i] == "")
 				{
+					Temp[i] = null;
 					LinesUsed--;
 					continue;
 				}
@@ -1311,7 +1318,14 @@ namespace ScratchpadCalculator
 				supToPow(ref Temp[i]);
 			}
 
-            copyStringArray(Temp, linesUnused, ref Text, 0, LinesUsed);
+            int used = 0;
+            for(i = 0; i < Temp.Length; i++)
+            {
+                if(Temp[i] != null)
+                {
+                    Text[used++] = Temp[i];		// the lines that are used, in order
+                }
+            }
             linesUsed = LinesUsed - linesUnused;
 		}
 
@@ -1345,6 +1359,10 @@ namespace ScratchpadCalculator
 
 			while((text = HTMLlines.ReadLine()) != null)
 			{
+				if(linesUsed == HTML.Length)
+				{
+					Array.Resize(ref HTML, HTML.Length * 2);
+				}
 				HTML[linesUsed] = text;
 				linesUsed++;
 			}
@@ -1409,6 +1427,7 @@ namespace ScratchpadCalculator
 				string message = "The program was unable to save the file.";
 				string originalMessage = message + e3.ToString();
 				MessageBox.Show(originalMessage, "Algebrapad", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
 			}
 
 			try
@@ -1648,8 +1667,8 @@ namespace ScratchpadCalculator
 					if(finalPosition >= 0)
 					{
 						array = array.Remove(finalPosition, 6);
+						array = array.Insert(finalPosition, ")");
 					}
-					array = array.Insert(finalPosition, ")");
 				}
 			}
 		}
@@ -1662,7 +1681,7 @@ namespace ScratchpadCalculator
 			if(saveFileDialog1.ShowDialog() == DialogResult.OK)
 			{
 				int fileNumber = findFileMatch(this, saveFileDialog1.FileName);
-				while(fileNumber >= 0)
+				while(fileNumber >= 0 && MdiChildren[fileNumber] != activeChild)		// its own name is no other document's
 				{
 					string message3 = "An open document already has that name. Please choose another" + 
 						" name.\n" + saveFileDialog1.FileName;
@@ -1826,7 +1845,7 @@ namespace ScratchpadCalculator
 		private void menuItemExit_Click(object sender, System.EventArgs e)
 		{
 			bool cancel = false;
-			FormChild currentChild = new FormChild();
+			FormChild currentChild = null;
 			Form [] children = MdiChildren;			//closing a window takes it out of MdiChildren
 			for(int i = 0; i < children.Length; i ++)
 			{

@@ -86,6 +86,21 @@ namespace Algebrapad.Tests
 		}
 
 		[Fact]
+		public void AnHtmlFileThatCannotBeReadOpensNoWindow()
+		{
+			string path = NewPath("empty.html");
+			File.WriteAllText(path, "");
+			using (FormParent parent = Forms.Start())
+			{
+				OpenFileDialog open = Forms.Get<OpenFileDialog>(parent, "openFileDialog1");
+				open.FilterIndex = 3;
+				List<string> messages = Forms.Answering(DialogResult.OK, delegate { Forms.Call(parent, "menuItemOpen_Click", parent, EventArgs.Empty); }, open, Forms.Choose(open, path));
+				Assert.StartsWith("The program was unable to open the file.", Assert.Single(messages));
+				Assert.Single(parent.MdiChildren);
+			}
+		}
+
+		[Fact]
 		public void SavingUnderAnotherExtensionOrAnOpenDocumentsNameIsRefused()
 		{
 			string taken = NewPath("taken.txt");
