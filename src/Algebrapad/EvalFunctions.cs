@@ -92,7 +92,7 @@ namespace TestCSharp
 				throw new ArgumentException("The factorial is only defined for whole numbers 0, 1, 2, ...");
 
 			double result = 1;
-			for (int i = 2; i <= n; i++)
+			for (int i = 2; i <= n && !double.IsInfinity(result); i++)		//past 170! the result is infinite
 				result *= i;
 			return result;
 		}
