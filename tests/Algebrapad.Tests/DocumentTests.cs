@@ -26,11 +26,11 @@ namespace Algebrapad.Tests
 			return Forms.Answering(DialogResult.OK, delegate { Forms.Call(parent, "menuItemSaveAs_Click", parent, EventArgs.Empty); }, save, Forms.Choose(save, paths));
 		}
 
-		static void Open(FormParent parent, string path, int filterIndex)
+		static List<string> Open(FormParent parent, string path, int filterIndex)
 		{
 			OpenFileDialog open = Forms.Get<OpenFileDialog>(parent, "openFileDialog1");
 			open.FilterIndex = filterIndex;		//the file type the user picks
-			Assert.Empty(Forms.Answering(DialogResult.OK, delegate { Forms.Call(parent, "menuItemOpen_Click", parent, EventArgs.Empty); }, open, Forms.Choose(open, path)));
+			return Forms.Answering(DialogResult.OK, delegate { Forms.Call(parent, "menuItemOpen_Click", parent, EventArgs.Empty); }, open, Forms.Choose(open, path));
 		}
 
 		[Fact]
@@ -73,13 +73,13 @@ namespace Algebrapad.Tests
 				Assert.False(child.textModified);
 				Forms.Call(parent, "menuItemClose_Click", parent, EventArgs.Empty);
 
-				Open(parent, path, filterIndex);
+				Assert.Empty(Open(parent, path, filterIndex));
 				FormChild opened = Forms.Child(parent);
 				Assert.Equal("doc", opened.Text);
 				Assert.Equal(document, opened.rTBInput.Text.TrimEnd('\n'));		//Mono reads an RTF file's last paragraph mark as an empty line
 
 				Forms.Call(parent, "menuItemNew_Click", parent, EventArgs.Empty);
-				Open(parent, path, filterIndex);								//already open: its window comes forward
+				Assert.Empty(Open(parent, path, filterIndex));					//already open: its window comes forward
 				Assert.Equal(2, parent.MdiChildren.Length);
 				Assert.Same(opened, parent.ActiveMdiChild);
 			}
@@ -92,10 +92,7 @@ namespace Algebrapad.Tests
 			File.WriteAllText(path, "");
 			using (FormParent parent = Forms.Start())
 			{
-				OpenFileDialog open = Forms.Get<OpenFileDialog>(parent, "openFileDialog1");
-				open.FilterIndex = 3;
-				List<string> messages = Forms.Answering(DialogResult.OK, delegate { Forms.Call(parent, "menuItemOpen_Click", parent, EventArgs.Empty); }, open, Forms.Choose(open, path));
-				Assert.StartsWith("The program was unable to open the file.", Assert.Single(messages));
+				Assert.StartsWith("The program was unable to open the file.", Assert.Single(Open(parent, path, 3)));
 				Assert.Single(parent.MdiChildren);
 			}
 		}
