@@ -83,8 +83,13 @@ namespace Algebrapad.Tests
 		public static Action Choose(FileDialog dialog, params string[] paths)
 		{
 			Queue<string> left = new Queue<string>(paths);
+			Form form = Get<Form>(dialog, "form");
+			bool taking = false;									//the dialog is taking the last path
+			form.VisibleChanged += delegate { taking = false; };		//it closed or showed again
 			return delegate
 			{
+				if (taking)
+					return;
 				if (left.Count == 0)
 				{
 					Get<Button>(dialog, "cancelButton").PerformClick();
@@ -92,7 +97,12 @@ namespace Algebrapad.Tests
 				}
 				Get<ComboBox>(dialog, "fileNameComboBox").Text = left.Dequeue();
 				Button openSave = Get<Button>(dialog, "openSaveButton");
-				openSave.BeginInvoke((MethodInvoker)openSave.PerformClick);		//after the timer's tick, so that it can answer the boxes that the click shows
+				taking = true;
+				openSave.BeginInvoke((MethodInvoker)delegate		//after the timer's tick, so that it can answer the boxes that the click shows
+				{
+					openSave.PerformClick();
+					taking = form.Visible && form.DialogResult != DialogResult.None;		//a refused path leaves it open for the next
+				});
 			};
 		}
 
