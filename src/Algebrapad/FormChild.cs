@@ -654,64 +654,64 @@ namespace ScratchpadCalculator
 								//create the object to search for (the function)
 								string oneAssignOp = definedAsUserFunct.Definition.Substring(0, equalsInUserFunct);
 									//now see if this function is one of the user-defined functions
-									int i1o1o = -1;										//inout value for findUserFunct
-									UserDefVar equalsInUserFunctDefined = findUserFunct(oneAssignOp, numberUserVars, UserVarList, ref i1o1o);
+									int whichVar = -1;										//inout value for findUserFunct
+									UserDefVar equalsInUserFunctDefined = findUserFunct(oneAssignOp, numberUserVars, UserVarList, ref whichVar);
 
 								//find also the next time the specific userFunct is assigned, because this function will interfere with the variable we are now reassigning
-								int nextVar1t = findNextAssignToVar(equalsInUserFunctDefined, UserVarList, numberUserVars, rtbLines, 0, rtbLines.Length);
-								if (nextVar1t < 0)
-									nextVar1t = rtbLines.Length;
+								int nextAssignVar = findNextAssignToVar(equalsInUserFunctDefined, UserVarList, numberUserVars, rtbLines, 0, rtbLines.Length);
+								if (nextAssignVar < 0)
+									nextAssignVar = rtbLines.Length;
 
-								int nextFunct1t = findNextFunctWithAssign(equalsInUserFunctDefined, UserFunctList, numberUserFuncts, UserVarList, numberUserVars, rtbLines, 0);
-								int nextAssign1t = nextVar1t < nextFunct1t ? nextVar1t : nextFunct1t;
-								if (nextAssign1t < 0)
-									nextAssign1t = rtbLines.Length;
+								int nextAssignFunct = findNextFunctWithAssign(equalsInUserFunctDefined, UserFunctList, numberUserFuncts, UserVarList, numberUserVars, rtbLines, 0);
+								int nextAssign = nextAssignVar < nextAssignFunct ? nextAssignVar : nextAssignFunct;
+								if (nextAssign < 0)
+									nextAssign = rtbLines.Length;
 
 								//create and just one-element array to hold the variable assigned by the function
 								UserDefVar [] testFunct = new UserDefVar[1];
 								testFunct[0] = equalsInUserFunctDefined;
 								//substitute this specific variable in all of the following lines
-								for (int z1t = 0; z1t < nextAssign1t ; z1t++)
-									replaceNameWithValue(ref rtbLines[z1t], testFunct, 1);
+								for (int j = 0; j < nextAssign ; j++)
+									replaceNameWithValue(ref rtbLines[j], testFunct, 1);
 							}
 
 							//change the definedAsUserFunct to acceptable source code now that it does not modify the variables anymore
 							userFunctToParseable(ref UserVarList[i].Definition, definedAsUserFunct, numberUserVars, UserVarList, numberUserFuncts, UserFunctList);	//function 9 below
 
 							//Now that we have removed the assignments from the userFunct, the values parse correctly
-							int commentValuet = definedAsUserFunct.Definition.Length;			//create a comment protection variable
-								findCommentAtEnd(definedAsUserFunct.Definition, ref commentValuet);
+							int commentInFunct = definedAsUserFunct.Definition.Length;			//create a comment protection variable
+								findCommentAtEnd(definedAsUserFunct.Definition, ref commentInFunct);
 
-							int equalsInUserFunctt = definedAsUserFunct.Definition.IndexOf(":=", 0, commentValuet);	//find an assignment in the userFunct
-							if (equalsInUserFunctt >= 0)							 //then there is an assignment operator in the user function still
+							int equalsInFunct = definedAsUserFunct.Definition.IndexOf(":=", 0, commentInFunct);	//find an assignment in the userFunct
+							if (equalsInFunct >= 0)							 //then there is an assignment operator in the user function still
 							{
 								//create the object to search for (the function)
-								string oneAssignOpt = definedAsUserFunct.Definition.Substring(0, equalsInUserFunctt);
+								string oneAssignOp = definedAsUserFunct.Definition.Substring(0, equalsInFunct);
 									//now see if this function is one of the user-defined functions
-									int i1o1o = -1;										//inout value for findUserFunct
-									UserDefVar equalsInUserFunctDefinedt = findUserFunct(oneAssignOpt, numberUserVars, UserVarList, ref i1o1o);
+									int whichVar = -1;										//inout value for findUserFunct
+									UserDefVar equalsInUserFunctDefined = findUserFunct(oneAssignOp, numberUserVars, UserVarList, ref whichVar);
 
 								//beginning of region to parse
-								int lineStart1t = UserVarList[i].definedOnLine;
-								if (lineStart1t < 0)
-									lineStart1t = 0;
+								int lineStart = UserVarList[i].definedOnLine;
+								if (lineStart < 0)
+									lineStart = 0;
 
 								//find also the next time the specific userFunct is assigned, because this function will interfere with the variable we are now reassigning
-								int nextVar1t = findNextAssignToVar(equalsInUserFunctDefinedt, UserVarList, numberUserVars, rtbLines, lineStart1t + 1, rtbLines.Length);
-								if (nextVar1t < 0)
-									nextVar1t = rtbLines.Length;
+								int nextAssignVar = findNextAssignToVar(equalsInUserFunctDefined, UserVarList, numberUserVars, rtbLines, lineStart + 1, rtbLines.Length);
+								if (nextAssignVar < 0)
+									nextAssignVar = rtbLines.Length;
 
-								int nextFunct1t = findNextFunctWithAssign(equalsInUserFunctDefinedt, UserFunctList, numberUserFuncts, UserVarList, numberUserVars, rtbLines, lineStart1t + 1);
-								int nextAssign1t = nextVar1t < nextFunct1t ? nextVar1t : nextFunct1t;
-								if (nextAssign1t < 0)
-									nextAssign1t = rtbLines.Length;
+								int nextAssignFunct = findNextFunctWithAssign(equalsInUserFunctDefined, UserFunctList, numberUserFuncts, UserVarList, numberUserVars, rtbLines, lineStart + 1);
+								int nextAssign = nextAssignVar < nextAssignFunct ? nextAssignVar : nextAssignFunct;
+								if (nextAssign < 0)
+									nextAssign = rtbLines.Length;
 
 								//create and just one-element array to hold the variable assigned by the function
 								UserDefVar [] testFunct = new UserDefVar[1];
-								testFunct[0] = equalsInUserFunctDefinedt;
+								testFunct[0] = equalsInUserFunctDefined;
 								//substitute this specific variable in all of the following lines
-								for (int z1t = lineStart1t; z1t < nextAssign1t ; z1t++)
-									replaceNameWithValue(ref rtbLines[z1t], testFunct, 1);
+								for (int j = lineStart; j < nextAssign ; j++)
+									replaceNameWithValue(ref rtbLines[j], testFunct, 1);
 							}
 						}
 						whichUserFunct = 0;													//inout value for findUserFunct
@@ -796,34 +796,34 @@ namespace ScratchpadCalculator
 					userFunctToParseable(ref rtbLines[i], definedAsUserFunct, numberUserVars, UserVarList, numberUserFuncts, UserFunctList);	//function 9 below
 
 					//Now that we have removed the assignments from the userFunct, the values parse correctly
-					int commentValuet = definedAsUserFunct.Definition.Length;			//create a comment protection variable
-						findCommentAtEnd(definedAsUserFunct.Definition, ref commentValuet);
+					int commentInFunct = definedAsUserFunct.Definition.Length;			//create a comment protection variable
+						findCommentAtEnd(definedAsUserFunct.Definition, ref commentInFunct);
 
-					int equalsInUserFunctt = definedAsUserFunct.Definition.IndexOf(":=", 0, commentValuet);	//find an assignment in the userFunct
-					if (equalsInUserFunctt >= 0)							 //then there is an assignment operator in the user function still
+					int equalsInFunct = definedAsUserFunct.Definition.IndexOf(":=", 0, commentInFunct);	//find an assignment in the userFunct
+					if (equalsInFunct >= 0)							 //then there is an assignment operator in the user function still
 					{
 						//create the object to search for (the function)
-						string oneAssignOpt = definedAsUserFunct.Definition.Substring(0, equalsInUserFunctt);
+						string oneAssignOp = definedAsUserFunct.Definition.Substring(0, equalsInFunct);
 							//now see if this function is one of the user-defined functions
-							int i1o1o = -1;										//inout value for findUserFunct
-							UserDefVar equalsInUserFunctDefinedt = findUserFunct(oneAssignOpt, numberUserVars, UserVarList, ref i1o1o);
+							int whichVar = -1;										//inout value for findUserFunct
+							UserDefVar equalsInUserFunctDefined = findUserFunct(oneAssignOp, numberUserVars, UserVarList, ref whichVar);
 
 						//find also the next time the specific userFunct is assigned, because this function will interfere with the variable we are now reassigning
-						int nextVar1t = findNextAssignToVar(equalsInUserFunctDefinedt, UserVarList, numberUserVars, rtbLines, i + 1, rtbLines.Length);
-						if (nextVar1t < 0)
-							nextVar1t = rtbLines.Length;
+						int nextAssignVar = findNextAssignToVar(equalsInUserFunctDefined, UserVarList, numberUserVars, rtbLines, i + 1, rtbLines.Length);
+						if (nextAssignVar < 0)
+							nextAssignVar = rtbLines.Length;
 
-						int nextFunct1t = findNextFunctWithAssign(equalsInUserFunctDefinedt, UserFunctList, numberUserFuncts, UserVarList, numberUserVars, rtbLines, i + 1);
-						int nextAssign1t = nextVar1t < nextFunct1t ? nextVar1t : nextFunct1t;
-						if (nextAssign1t < 0)
-							nextAssign1t = rtbLines.Length;
+						int nextAssignFunct = findNextFunctWithAssign(equalsInUserFunctDefined, UserFunctList, numberUserFuncts, UserVarList, numberUserVars, rtbLines, i + 1);
+						int nextAssign = nextAssignVar < nextAssignFunct ? nextAssignVar : nextAssignFunct;
+						if (nextAssign < 0)
+							nextAssign = rtbLines.Length;
 
 						//create and just one-element array to hold the variable assigned by the function
 						UserDefVar [] testFunct = new UserDefVar[1];
-						testFunct[0] = equalsInUserFunctDefinedt;
+						testFunct[0] = equalsInUserFunctDefined;
 						//substitute this specific variable in all of the following lines
-						for (int z1t = i + 1; z1t < nextAssign1t ; z1t++)
-							replaceNameWithValue(ref rtbLines[z1t], testFunct, 1);
+						for (int j = i + 1; j < nextAssign ; j++)
+							replaceNameWithValue(ref rtbLines[j], testFunct, 1);
 					}
 				}
 			} //end the loop defined after the below evaluation of inner functs
@@ -1104,16 +1104,16 @@ namespace ScratchpadCalculator
 				if (comment < 0)
 					comment = rtbLines[i].Length;			//set their to the length of the string if there is no comment
 
-				int V = rtbLines[i].IndexOf("var ", 0, comment);	//identify the start of the value
-				if (V >= 0) {
-					int E = rtbLines[i].IndexOf("=", 0, comment);	//identify the variable assignment
-					if (E >= 0)
+				int varKeyword = rtbLines[i].IndexOf("var ", 0, comment);	//identify the start of the value
+				if (varKeyword >= 0) {
+					int equalsAt = rtbLines[i].IndexOf("=", 0, comment);	//identify the variable assignment
+					if (equalsAt >= 0)
 					{
 						UserDefVar thisVar = new UserDefVar();
 							thisVar.definedOnLine = i;										//save the line number of the first declaration of the variable with its line number
 
-						int start = V + 4;	//where the textValue starts
-						string textValue = rtbLines[i].Substring(start, E - start);
+						int start = varKeyword + 4;	//where the textValue starts
+						string textValue = rtbLines[i].Substring(start, equalsAt - start);
 						if (textValue.Trim() == "var") {
 							string msg = "Variables cannot be named \"var\".\nThe variable named \"var\" on line " + (i + 1) + " is being ignored";
 							scratchpadError(msg);
@@ -1121,7 +1121,7 @@ namespace ScratchpadCalculator
 						}
 						thisVar.Name = textValue;
 
-						thisVar.Definition = rtbLines[i].Substring(E + 1, comment - (E + 1));
+						thisVar.Definition = rtbLines[i].Substring(equalsAt + 1, comment - (equalsAt + 1));
 						int equals = thisVar.Definition.IndexOf("=");											//identify the variable assignment
 						if (equals >= 0) {
 							string msg = "Variables cannot have two equals signs in their definition. The variable named " + thisVar.Name + " on line " + (i + 1) + " is being ignored.";
@@ -1891,14 +1891,14 @@ namespace ScratchpadCalculator
 		private bool extraValueAfterSpace(string definition) {
 			bool foundNonSpace = false;
 			bool foundSpace = false;
-			bool foundPuctSinceFirstNS = false;
+			bool foundPunctSinceFirstNS = false;
 			bool foundSpaceAfterSinceFirstNS = false;
 
 			for (int i = 0; i < definition.Length; i++) {
 				if (Char.IsLetterOrDigit(definition, i)) {
 					if (foundNonSpace) {
 						//perform error check, was the previous one a space
-						if (foundPuctSinceFirstNS)
+						if (foundPunctSinceFirstNS)
 							continue; //skip this one since the definition has a functional variable (combined with an operator)
 						else if (foundSpaceAfterSinceFirstNS) {
 							foundSpace = true;
@@ -1914,7 +1914,7 @@ namespace ScratchpadCalculator
 				}
 
 				if (Char.IsPunctuation(definition, i) || Char.IsSymbol(definition, i))
-					foundPuctSinceFirstNS = true;
+					foundPunctSinceFirstNS = true;
 
 				if (Char.IsWhiteSpace(definition, i))
 					foundSpaceAfterSinceFirstNS = true;
@@ -1956,11 +1956,11 @@ namespace ScratchpadCalculator
 			if (closeParInLine - (openParInLine + 1) <= 0)
 				return;
  
-			string funtInput = functCall.Substring(openParInLine + 1, closeParInLine - (openParInLine + 1));
+			string functInput = functCall.Substring(openParInLine + 1, closeParInLine - (openParInLine + 1));
 			UserDefVar newVariable = new UserDefVar();
 				newVariable.Name = thisFunct.InteriorVar[0];		//the funct variable has one interior var, which is defined as being the newVariable.
 				//remember that the variable that has been determined as a user function, and value of the input (other than 1) is not loaded yet. it's in functLine still.
-				newVariable.Value = funtInput;
+				newVariable.Value = functInput;
 			
 			UserDefVar [] trialArray = new UserDefVar [thisFunct.numInteriorVars];		//array of the newly input defined userFunc input variables
 				trialArray[0] = newVariable;											//only one input can be defined
@@ -2450,9 +2450,9 @@ namespace ScratchpadCalculator
 				if (whileInLine < 0)																//if there is no while keyword on this line
 				{
 					int varKeyword = lines[i].IndexOf("var ", 0, newCommentValue);				//create a keyword protection for the var key word
-					int funt = lines[i].IndexOf("funct", 0, newCommentValue);					//create a keyword protection for the funct key word				
+					int funct = lines[i].IndexOf("funct", 0, newCommentValue);					//create a keyword protection for the funct key word				
 						
-					if (equalsInLine >= 0 && varKeyword < 0 && funt < 0)						//there is an equals sign and no var or funct keywords
+					if (equalsInLine >= 0 && varKeyword < 0 && funct < 0)						//there is an equals sign and no var or funct keywords
 					{
 						varTest = findUserFunct(lines[i].Substring(0, equalsInLine), listLength, list, ref whichVar);		//is the left side also a userdefined var? whichVar will not be changed by this function
 						if (varTest == findVar)													//yes, left side is a user def var equivalent
@@ -2479,9 +2479,9 @@ namespace ScratchpadCalculator
 				{
 					string firstPartDef = functList[i].Definition.Substring(0, equalsInDef);
 					int throwAway = -1;
-					UserDefVar funtAssignsUserVar = new UserDefVar(); 
-						funtAssignsUserVar = findUserFunct(firstPartDef, varListLength, varList, ref throwAway);
-					if (funtAssignsUserVar == findVar)									//the .Function on the left is a userdef variable
+					UserDefVar functAssignsUserVar = new UserDefVar(); 
+						functAssignsUserVar = findUserFunct(firstPartDef, varListLength, varList, ref throwAway);
+					if (functAssignsUserVar == findVar)									//the .Function on the left is a userdef variable
 					{
 						tempList[tempLength] = functList[i];							//save this function to a temporary array
 						tempLength++;
@@ -2504,8 +2504,8 @@ namespace ScratchpadCalculator
 					string equalsLine = lines[j];
 						findCommentAtEnd(lines[j], ref newCommentValueb);
 
-					int funtKeyword = lines[j].IndexOf("funct ", 0, newCommentValueb);
-					if (funtKeyword < 0)																	//if there is no funct keyword on this line
+					int functKeyword = lines[j].IndexOf("funct ", 0, newCommentValueb);
+					if (functKeyword < 0)																	//if there is no funct keyword on this line
 					{
 						int varKeyword = lines[j].IndexOf("var ", 0, newCommentValueb);				//create a keyword protection for the var key wor
 						if (varKeyword >= 0)

@@ -1220,9 +1220,9 @@ namespace ScratchpadCalculator
 								break;
 							}
 
-							int powForLoopPosification = tempText.IndexOf(",", (supPowPos + 4), 
+							int commaBeforeNextPow = tempText.IndexOf(",", (supPowPos + 4), 
 								(supPosForNextSup - (supPowPos + 4)));
-							if(powForLoopPosification >= 0) // the second character is the exponential
+							if(commaBeforeNextPow >= 0) // the second character is the exponential
 							{
 								startsWithManySups = true;
 								break;
