@@ -615,26 +615,26 @@ namespace ScratchpadCalculator
 			UserDefVar [] UserFunctList = new UserDefVar [MAXSIZE_USERFUNCTS];	//user functions (defined with the 'funct' keyword) will be held here
 			int numberUserFuncts = 0;											//the actual size of the user functions array is MAXSIZE, but this is the number of actual functions
 			
-			findVariableDefinitions(rtbLines, ref UserVarList, ref numberUserVars, ref UserFunctList, ref numberUserFuncts);			//function #1 below
+			findVariableDefinitions(rtbLines, ref UserVarList, ref numberUserVars, ref UserFunctList, ref numberUserFuncts);
 
 			//To Find Errors - This section uses methods to reassign variables, substitute variables, and reparse expressions in the editor.
 			if (detectDuplicate(UserVarList, numberUserVars))					//if there is a duplicate of any variables
 				return;															//exit out of evaluate
 
 			//order the user-defined variables and user-defined functions from largest name to smallest name
-			largestToSmallest(ref UserVarList, numberUserVars);					//function #4 below
+			largestToSmallest(ref UserVarList, numberUserVars);
 			
 			for (int i = 0; i <= numberUserVars - 1; i++)						//cycle through all of the variables
 			{
 				//cycle through all of the user-defined function definitions and substitute other functions inside them
 				for (int a = 0; a < numberUserFuncts - 1; a++)
-					reparseFunctDefinition(ref UserFunctList, numberUserFuncts, UserVarList, numberUserVars);		//function #7 below
+					reparseFunctDefinition(ref UserFunctList, numberUserFuncts, UserVarList, numberUserVars);
 
 				//user-functions in variable definitions-- this means that the defined variable is identified as a userfunct
 				int whichUserFunct = 0;															//inout value for findUserFunct
 				if (UserVarList[i].Definition != null && UserVarList[i].Definition.Length >= 0)
 				{
-					UserDefVar definedAsUserFunct = findUserFunct(UserVarList[i].Definition, numberUserFuncts, UserFunctList, ref whichUserFunct);		//function #8 below
+					UserDefVar definedAsUserFunct = findUserFunct(UserVarList[i].Definition, numberUserFuncts, UserFunctList, ref whichUserFunct);
 					while (definedAsUserFunct != null)													//there is a user funct in the definition of the current user variable
 					{
 						if (definedAsUserFunct != null)
@@ -676,7 +676,7 @@ namespace ScratchpadCalculator
 							}
 
 							//change the definedAsUserFunct to acceptable source code now that it does not modify the variables anymore
-							userFunctToParseable(ref UserVarList[i].Definition, definedAsUserFunct, numberUserVars, UserVarList, numberUserFuncts, UserFunctList);	//function 9 below
+							userFunctToParseable(ref UserVarList[i].Definition, definedAsUserFunct, numberUserVars, UserVarList, numberUserFuncts, UserFunctList);
 
 							//Now that we have removed the assignments from the userFunct, the values parse correctly
 							int commentInFunct = definedAsUserFunct.Definition.Length;			//create a comment protection variable
@@ -717,7 +717,7 @@ namespace ScratchpadCalculator
 						whichUserFunct = 0;													//inout value for findUserFunct
 						definedAsUserFunct = findUserFunct(UserVarList[i].Definition, numberUserFuncts, UserFunctList, ref whichUserFunct);					//is there still another userFunct?
 					}
-					reparseDefinition(ref UserVarList, numberUserVars);							//function #6 below
+					reparseDefinition(ref UserVarList, numberUserVars);
 				}
 			} //end of all the for's 
 			
@@ -726,7 +726,7 @@ namespace ScratchpadCalculator
 			int numberUserVars2 = numberUserVars;
 			
 			FormParent parForm = (FormParent) this.MdiParent;									//get this form's MDI parent
-				parForm.copyUserDefVarArray(UserVarList, 0, ref UserVarList2, 0, numberUserVars);	//function #29 in FormParent.cs
+				parForm.copyUserDefVarArray(UserVarList, 0, ref UserVarList2, 0, numberUserVars);
 
 			UserDefVar assignedVar = new UserDefVar();		//a new variable for this operation
 			int whichAssignedVar = -1;						//inout value for findUserFunct
@@ -780,20 +780,20 @@ namespace ScratchpadCalculator
 			if (detectDuplicate(UserFunctList, numberUserFuncts))	//if there is a duplicate of any user defined functions
 				return;												//exit out of evaluate
 
-			//recall function 7 on UserFuncList to set inner functions within the defined
+			//call reparseFunctDefinition again on UserFunctList to set inner functions within the defined
 			for (int a = numberUserFuncts -1; a >= 0; a--)
-				reparseFunctDefinition(ref UserFunctList, numberUserFuncts, UserVarList, numberUserVars);		//function #7 below
+				reparseFunctDefinition(ref UserFunctList, numberUserFuncts, UserVarList, numberUserVars);
 			
 
 			//recall parseUserFunctDefs on rtbLines to set inner functions and delete outer funcs now defined
 			for (int i = 0; i < rtbLines.Length; i++)
 			{
 				int whichUserFunct = -1;													//inout value
-				UserDefVar definedAsUserFunct = findUserFunct(rtbLines[i], numberUserFuncts, UserFunctList, ref whichUserFunct);		//function #8 below
+				UserDefVar definedAsUserFunct = findUserFunct(rtbLines[i], numberUserFuncts, UserFunctList, ref whichUserFunct);
 				if (definedAsUserFunct != null)
 				{
 					//change the definedAsUserFunct to acceptable source code now that it does not modify the variables anymore
-					userFunctToParseable(ref rtbLines[i], definedAsUserFunct, numberUserVars, UserVarList, numberUserFuncts, UserFunctList);	//function 9 below
+					userFunctToParseable(ref rtbLines[i], definedAsUserFunct, numberUserVars, UserVarList, numberUserFuncts, UserFunctList);
 
 					//Now that we have removed the assignments from the userFunct, the values parse correctly
 					int commentInFunct = definedAsUserFunct.Definition.Length;			//create a comment protection variable
@@ -856,11 +856,11 @@ namespace ScratchpadCalculator
 							string expression = rtbLines[i].Substring(equalsInLine + 2, comment - (equalsInLine + 2));				//store the equation on the right side of the equals sign
 							if (expression != null && expression.Length > 0)			//as long as the expression has contents
 							{ 
-								replaceNameWithValue(ref expression, UserVarList, numberUserVars);						//function #3 below, this brings forward all of the confirmed uservar or userfunct inputs, including the UserDefVar varTest, so we must not replace variable assignments inside user-defined functions
+								replaceNameWithValue(ref expression, UserVarList, numberUserVars);						//this brings forward all of the confirmed uservar or userfunct inputs, including the UserDefVar varTest, so we must not replace variable assignments inside user-defined functions
 
 								//See if the expression contains a user-defined function on the right, if it does, assemble its definition in the correct order
 								int whichUserFunct = -1;													//for findUserFunct
-								UserDefVar expandOneSingleAssignment = findUserFunct(expression, numberUserFuncts, UserFunctList, ref whichUserFunct);		//function #8 below
+								UserDefVar expandOneSingleAssignment = findUserFunct(expression, numberUserFuncts, UserFunctList, ref whichUserFunct);
 								if (expandOneSingleAssignment != null)
 								{
 									userFunctToParseable(ref expression, expandOneSingleAssignment, numberUserVars, UserVarList, numberUserFuncts, UserFunctList);
@@ -909,18 +909,17 @@ namespace ScratchpadCalculator
 					}
 				}
 			}
-			//end of function #2 below
 
 			//Numerical output in which code is read, Eval3.Evaluator.Parses the expression, updates the Editor, and Repeats
 			for (int i = 0; i < rtbLines.Length ; i++)	//parse through the lines of the editor
 			{
 				object res = null;
-				parseNumerical(ref res, rtbLines, i, UserVarList, numberUserVars, numberUserFuncts, UserFunctList);	//function #10 below
+				parseNumerical(ref res, rtbLines, i, UserVarList, numberUserVars, numberUserFuncts, UserFunctList);
 
 				if (res != null)							//if there was output to the expression being evaluated
 				{
 					bool outputSuccess = true;
-					outputText(res, ref rtbLines, i, ref outputSuccess);						//function #16 below
+					outputText(res, ref rtbLines, i, ref outputSuccess);
 					if (outputSuccess == false)
 						return;
 				}
@@ -1008,7 +1007,7 @@ namespace ScratchpadCalculator
 					}
 
 					string value = array[loop].Definition;						//temporary string to test the value by substituting into one string value
-					replaceNameWithValue(ref value, array, size);				//substitute into the definition from all of the lines below. function #3 below
+					replaceNameWithValue(ref value, array, size);				//substitute into the definition from all of the lines below
 
 					Eval3.opCode opCodeBuilder = null;							//test parse to see if it evaluates in a numerical result
 					try
@@ -1095,7 +1094,6 @@ namespace ScratchpadCalculator
 			return;
 		}
 		
-		//Function #1
 		private void findVariableDefinitions(string [] rtbLines, ref UserDefVar [] UserVarList, ref int numberUserVars, ref UserDefVar [] UserFunctList, ref int numberUserFuncts)
 		{
 			for (int i = 0; i < rtbLines.Length ; i++)
@@ -1252,7 +1250,6 @@ namespace ScratchpadCalculator
 			return;
 		}
 
-		//Function #2 Input from Editor to FormParent
 		private void parseNumerical(ref object res, string [] rtbLines, int i, UserDefVar [] UserVarList, int numberUserVars, int numberUserFuncts, UserDefVar [] UserFunctList) //to update FormChild during 
 		{				
 			//check for "var " in the line, and break the function; I do not have an elegant way of identifying non-entertainable code, so I must double parse it
@@ -1296,13 +1293,13 @@ namespace ScratchpadCalculator
 				//assignment operator logic corrective code follows]
 				int commentProtectedLength = rtbLines[i].Substring(0, comment).Length;
 				int equalsAt = rtbLines[i].IndexOf("=", 0, comment);
-					noMistakeEqualsForGEandLE(ref commentProtectedLength, ref equalsAt, rtbLines[i], comment);			//function #34 below
+					noMistakeEqualsForGEandLE(ref commentProtectedLength, ref equalsAt, rtbLines[i], comment);
 
 				string evaluatorExp = rtbLines[i].Substring(0, comment).Substring(0, commentProtectedLength);			//our Eval3.Evaluator.parser doesn't deal with comments no matter what, and so we have set the comment var to protect us here.
 				try{
 					if (evaluatorExp.Length > 0)
-						opCodeBuilder = parseExpression(evaluatorExp);							//defines an object of type Eval3.opCode. function #32 below
-				}															//tries to get the object from the Eval3.opCode parse. function #31
+						opCodeBuilder = parseExpression(evaluatorExp);							//defines an object of type Eval3.opCode
+				}															//tries to get the object from the Eval3.opCode parse
 				catch (Eval3.Evaluator.parserException parse)					//if the Eval3.Evaluator has an exception thrown, things are not evaluatable
 				{
 					string message = parse.Message;
@@ -1337,7 +1334,6 @@ namespace ScratchpadCalculator
 			return;
 		}
 
-		//Function #31
 		private Eval3.opCode parseExpression(string expression)
 		{
 			#region
@@ -1352,7 +1348,6 @@ namespace ScratchpadCalculator
 			return opCodeObj;												//return the parsing object
 		}
 
-		//Function #16
 		private void outputText(object res, ref string [] rtbLines, int i, ref bool outputSuccess)
 		{
 			if (res == null)				//argument exception for the crikey Eval3.Evaluator
@@ -1379,7 +1374,7 @@ namespace ScratchpadCalculator
 
 			int equalsAt = rtbLines[i].Length;										//default: to length of line, we ignore an equals sign
 			int next = rtbLines[i].IndexOf("=", 0, comment);
-				noMistakeEqualsForGEandLE(ref equalsAt, ref next, rtbLines[i], comment);		//function #34 below
+				noMistakeEqualsForGEandLE(ref equalsAt, ref next, rtbLines[i], comment);
 
 			if (next < 0)							//if there is no assignment operator, we want the result on the far right of the page
 			{
@@ -1407,7 +1402,7 @@ namespace ScratchpadCalculator
 			fromParse = fromParse.Trim();
 
 			next = editorLines[i].IndexOf("=", 0, comment);
-				noMistakeEqualsForGEandLE(ref lengthOfO, ref next, editorLines[i], comment);		//function #34 below
+				noMistakeEqualsForGEandLE(ref lengthOfO, ref next, editorLines[i], comment);
 
 			if (next < 0)
 			{
@@ -1593,7 +1588,7 @@ namespace ScratchpadCalculator
 
 				if (result1 == System.Windows.Forms.DialogResult.Yes)
 				{
-					MDIthisform.menuItemSave_Click(sender, e);						//function 20 - 21 in FormParent menuItemSave_Click() ...as with Open Click()
+					MDIthisform.menuItemSave_Click(sender, e);
 
 					if (thisform.textModified)
 						cancelBool = true;
@@ -1631,11 +1626,11 @@ namespace ScratchpadCalculator
 			Form [] activeChild = thisform.MdiChildren;
 			if (activeChild.Length > 1)
 			{
-				thisform.enableMenuAndToolbarItems();									//function 31 in the FormParent class, reverses actions of the function below
+				thisform.enableMenuAndToolbarItems();									//reverses actions of the function below
 			}
 			else
 			{
-				thisform.disableMenuAndToolbarItems();									//function 30 in the FormParent class, which disables menu and toolbar items, when the only window is closed. c.f. fileOpen and fileNew
+				thisform.disableMenuAndToolbarItems();									//disables menu and toolbar items, when the only window is closed. c.f. fileOpen and fileNew
 			}
 		}
 
@@ -1967,7 +1962,7 @@ namespace ScratchpadCalculator
 
 			string textLine = functLine.Substring(equalsInLine, functLine.Length - equalsInLine);
 			string textDef = thisFunct.Definition;
-				replaceNameWithValue(ref textDef, trialArray, thisFunct.numInteriorVars);	//function #3 below
+				replaceNameWithValue(ref textDef, trialArray, thisFunct.numInteriorVars);
 
 				string textWhileTest = textDef;
 				int whileInDef = textWhileTest.IndexOf("while ", 0);
@@ -2046,7 +2041,6 @@ namespace ScratchpadCalculator
 			return null;
 		}
 
-		//Function #8
 		private void reparseFunctDefinition(ref UserDefVar [] array, int size, UserDefVar [] varArray, int varArraySize)
 		{
 			//now act on the array of user-defined functions and their definitions to fill them in with inner functions and variables
@@ -2093,11 +2087,11 @@ namespace ScratchpadCalculator
 					}
 
 					string value = array[loop].Definition;						//temporary string to test the value by substituting into one string value
-					replaceNameWithValue(ref value, trialArray, varArraySize);		//substitute into the definition from all of the lines below. function #3 below
+					replaceNameWithValue(ref value, trialArray, varArraySize);		//substitute into the definition from all of the lines below
 
 					//find any inner userfuncts and ask the outer definition (where there is no parameter definition) to parse them
 					int whichUserFunct = -1;														//for findUserFunct
-					UserDefVar expandOneUserFunct = findUserFunct(value, size, array, ref whichUserFunct);	//function #8 above
+					UserDefVar expandOneUserFunct = findUserFunct(value, size, array, ref whichUserFunct);
 					if (expandOneUserFunct != null && whichUserFunct >= 0 && value.Length - whichUserFunct >= 0)
 					{
 						//remove the outer expression
@@ -2202,7 +2196,6 @@ namespace ScratchpadCalculator
 			}
 		}
 
-		//Function #32
 		private string iteration(int whilePosition, string line, int numberUserVars, UserDefVar [] UserVarList, int numberUserFuncts, UserDefVar [] UserFunctList)
 		{
 			int newCommentValue = line.IndexOf("//", 0, line.Length);
@@ -2425,7 +2418,6 @@ namespace ScratchpadCalculator
 			return -1;													//return outside the array, where it will do no harm
 		}
 
-		//Function #21
 		private int findNextAssignToVar(UserDefVar findVar, UserDefVar [] list, int listLength, string [] lines, int startLine, int stopLine)
 		{
 			//bad input
@@ -2463,7 +2455,6 @@ namespace ScratchpadCalculator
 			return -1;
 		}
 
-		//Function #22
 		private int findNextFunctWithAssign(UserDefVar findVar, UserDefVar [] functList, int functListLength, UserDefVar [] varList, int varListLength, string [] lines, int lineStart)
 		{
 			//create a test list of all of the userfuncts with an assignment operator
@@ -2588,7 +2579,7 @@ namespace ScratchpadCalculator
 			{
 				if (position < 2 * reserveBeforePosition)
 				{
-					previousWhitespace = findPreviousWhitespaceInLine(characters, position - 1, whereIAmReading);	//function #35 below
+					previousWhitespace = findPreviousWhitespaceInLine(characters, position - 1, whereIAmReading);
 					if (previousWhitespace >= 0)
 						whereIAmReading = previousWhitespace;
 					else
@@ -2597,7 +2588,7 @@ namespace ScratchpadCalculator
 				else
 				{
 					whereIAmReading = position - (2 * reserveBeforePosition);		//start right before the position
-					previousWhitespace = findPreviousWhitespaceInLine(characters, position - 1, whereIAmReading);	//function #35 below
+					previousWhitespace = findPreviousWhitespaceInLine(characters, position - 1, whereIAmReading);
 					if (previousWhitespace >= 0)
 						whereIAmReading = previousWhitespace;
 				}
@@ -2664,7 +2655,6 @@ namespace ScratchpadCalculator
 			return thisOneIsIt;
 		}
 
-		//Function #35
 		public int findNextWhitespaceInLine(string line, int start, int end)
 		{
 			if (line == "" || line == null)
