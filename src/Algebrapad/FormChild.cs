@@ -601,8 +601,7 @@ namespace ScratchpadCalculator
 		#region Evaluate Code
 		public void menuItemEvaluate_Click(object sender, System.EventArgs e)
 		{
-			String [] rtbLines = new String [rTBInput.Lines.Length];			//this will hold the lines of the editor (a string for each line)
-			rtbLines = rTBInput.Lines;											//get the lines of the editor
+			String [] rtbLines = rTBInput.Lines;								//the lines of the editor (a string for each line)
 
 			//For Variables-- This section creates an array of variables defined by the user.
 			//The array is then used to substitute variable names with values in equations.
@@ -1135,8 +1134,7 @@ namespace ScratchpadCalculator
 						//evaluate, and place the value into the variable
 						try
 						{
-							Eval3.opCode opCodeBuilder = null;						//Parsing results that provide evaluation of expression
-							opCodeBuilder = parseExpression(thisVar.Definition);			//parse the expression with the built-in parser for simple numerical values
+							Eval3.opCode opCodeBuilder = parseExpression(thisVar.Definition);	//parse the expression with the built-in parser for simple numerical values
 							object numericValue = opCodeBuilder.value;				//add this value to the holder of this variable
 							if (numericValue != null)
 								thisVar.Value = Eval3.Evaluator.ConvertToString(numericValue);	//setter function for the equation
@@ -1342,8 +1340,7 @@ namespace ScratchpadCalculator
 			evaluatorObj.AddEnvironmentFunctions(new TestCSharp.EvalFunctions());			//load the Eval3.Evaluator with currently unbuilt functions
 			#endregion
 	
-			Eval3.opCode opCodeObj = null;
-			opCodeObj = evaluatorObj.Parse(expression);						//get the opcode for the expression
+			Eval3.opCode opCodeObj = evaluatorObj.Parse(expression);		//get the opcode for the expression
 
 			return opCodeObj;												//return the parsing object
 		}
@@ -1356,7 +1353,6 @@ namespace ScratchpadCalculator
 				{
 					rtbLines[i + 1] = "Result=";
 					rTBInput.Lines = rtbLines;					//this appends a lines array to the editor
-					i++;
 				}
 				else 
 				{
@@ -1384,15 +1380,10 @@ namespace ScratchpadCalculator
 
 			string part1 = rtbLines[i].Substring(0, equalsAt);		//get first part of the line up to the equals sign only. use var equalsAt=length of string if there is no assignment operator
 
-			int lengthOf = rtbLines[i].Length;						//place to get the second part of the string
-			string part2 = "";										//to hold the second part that changes
-				part2 = rtbLines[i].Substring(equalsAt, lengthOf-equalsAt);//get second part of the line, which includes the previous result and comment
-			part2 = fromParse;										//insert the result to the end of the string
+			string part2 = fromParse;								//insert the result to the end of the string
 			rtbLines[i] = part1 + part2;
 
 			string [] editorLines = rTBInput.Lines;
-
-			int original = editorLines[i].Length;									//set it to the current length
 
 			int lengthOfO = editorLines[i].Length;									//when there is no result, we will append the equals sign to distinguish this output
 			comment = editorLines[i].IndexOf("//", 0, editorLines[i].Length);	//crticial!! comment protection is where the evaluator statement ends
@@ -1412,9 +1403,7 @@ namespace ScratchpadCalculator
 
 			string p1 = editorLines[i].Substring(0, lengthOfO);	//get first part of the line up to the equals sign only
 
-			string p2 = "";											//holds the second part of the line that will be appended
-			p2 = editorLines[i].Substring(lengthOfO, original - lengthOfO);//get second part of the line, which includes the previous result
-			p2 = fromParse;
+			string p2 = fromParse;									//holds the second part of the line that will be appended
 
 			if (editorLines[i].Length > lengthOfO)
 			{
@@ -1426,18 +1415,10 @@ namespace ScratchpadCalculator
 				editorLines[i] = p1 + p2;
 			}
 
-			int currentSelectionStart = 0;
-			int currentSelectionLength = 0;
-
-			currentSelectionStart = rTBInput.SelectionStart;							// Save the current selection.
-			currentSelectionLength = rTBInput.SelectionLength;
-
 			rTBInput.Lines = editorLines;												//push the new array of lines into the editor
 			rTBInput.SelectionLength = 0;												//disable the text selection
 			rTBInput.SelectionStart = rTBInput.TextLength + 1;							//place the cursor static at a position after the text and take up no space
 			rTBInput.ScrollToCaret();													//move to this position
-			i++;																	//increment the for() iterator
-
 		}
 		#endregion
 
@@ -1578,10 +1559,9 @@ namespace ScratchpadCalculator
 
 		private void FormChild_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			FormChild thisform = this;
 			FormParent MDIthisform = (FormParent) this.MdiParent;
 			bool cancelBool = false;
-			if (thisform.textModified)
+			if (textModified)
 			{
 				string buttonString = this.Text + " has been changed. Do you want to save it before closing?";
 				DialogResult result1 = MessageBox.Show( buttonString,"Algebrapad", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
@@ -1590,7 +1570,7 @@ namespace ScratchpadCalculator
 				{
 					MDIthisform.menuItemSave_Click(sender, e);
 
-					if (thisform.textModified)
+					if (textModified)
 						cancelBool = true;
 				}
 				else if (result1 == System.Windows.Forms.DialogResult.Cancel)
@@ -1698,8 +1678,6 @@ namespace ScratchpadCalculator
 		{
 			if(printDialog1.ShowDialog() == DialogResult.OK)
 			{
-				PrinterSettings printerSettings = new PrinterSettings();
-				printerSettings = printDialog1.PrinterSettings;
 				try
 				{
 					printDocument1.PrintController = new StandardPrintController();		//Mono's print preview leaves its own controller on the document
@@ -2216,15 +2194,13 @@ namespace ScratchpadCalculator
 
 			//replace user-defined variables tand functions with their definitions
 			string whileExpression = line.Substring(whilePosition + 6, newCommentValue - (whilePosition + 6));
-			UserDefVar wasDefinedAsUserVarTester = new UserDefVar();
 			int whichUserVarTester = -1;
-				wasDefinedAsUserVarTester = findUserFunct(whileExpression, numberUserVars, UserVarList, ref whichUserVarTester); //find the userdef variables for the while exp
+				UserDefVar wasDefinedAsUserVarTester = findUserFunct(whileExpression, numberUserVars, UserVarList, ref whichUserVarTester); //find the userdef variables for the while exp
 				if (wasDefinedAsUserVarTester != null)
 					replaceNameWithValue(ref whileExpression, UserVarList, numberUserVars);
 
-			UserDefVar wasDefinedAsUserFunctTester = new UserDefVar();
 			int whichUserFunctTester = -1;																				//throw away index
-				wasDefinedAsUserFunctTester = findUserFunct(whileExpression, numberUserFuncts, UserFunctList, ref whichUserFunctTester); //find the userdef fucnts for the while exp
+				UserDefVar wasDefinedAsUserFunctTester = findUserFunct(whileExpression, numberUserFuncts, UserFunctList, ref whichUserFunctTester); //find the userdef fucnts for the while exp
 				if (wasDefinedAsUserFunctTester != null)
 					userFunctToParseable(ref whileExpression, wasDefinedAsUserFunctTester, numberUserVars, UserVarList, numberUserFuncts, UserFunctList);
 
@@ -2245,9 +2221,8 @@ namespace ScratchpadCalculator
 			//find the user-defined userfunct at the body of the while(){}
 			string whileBody = line.Substring(openPar, (closePar + 1) - openPar);
 
-			UserDefVar wasDefinedAsUserFunctTester2 = new UserDefVar();
 			int whichUserFunctTester2 = -1;																				//throw away index
-				wasDefinedAsUserFunctTester2 = findUserFunct(whileBody, numberUserFuncts, UserFunctList, ref whichUserFunctTester2); //find the userdef fucnts for the while exp
+				UserDefVar wasDefinedAsUserFunctTester2 = findUserFunct(whileBody, numberUserFuncts, UserFunctList, ref whichUserFunctTester2); //find the userdef fucnts for the while exp
 			string functInWhile;
 
 			if (wasDefinedAsUserFunctTester2 != null)
@@ -2265,9 +2240,8 @@ namespace ScratchpadCalculator
 				whileBody = functAssign + functInWhile + functPars;
 			}
 			
-			UserDefVar wasDefinedAsUserVarTester2 = new UserDefVar();
 			int whichUserVarTester2 = -1;
-				wasDefinedAsUserVarTester2 = findUserFunct(whileBody, numberUserVars, UserVarList, ref whichUserVarTester2); //find the userdef variables for the while exp
+				UserDefVar wasDefinedAsUserVarTester2 = findUserFunct(whileBody, numberUserVars, UserVarList, ref whichUserVarTester2); //find the userdef variables for the while exp
 
 			Eval3.opCode whileBodyOpCode = null;														//get this value in case the body expression body parses standalone and is a loaded variable assignment operator
 			int equalsInWhile = -1;																	//for the userdef Variable and the assignment operator, which is tested below
@@ -2296,7 +2270,6 @@ namespace ScratchpadCalculator
 					if(equalsInWhile >= 0)
 					{
 						whileIterationExpression = whileBody.Substring(equalsInWhile + 2, whileBody.Length - 1 -(equalsInWhile + 2));
-						wasDefinedAsUserFunctTester2 = new UserDefVar();
 						whichUserFunctTester2 = -1;																			//throw away index
 							wasDefinedAsUserFunctTester2 = findUserFunct(whileBody, numberUserFuncts, UserFunctList, ref whichUserFunctTester2); //find the userdef fucnts for the while exp
 						if (wasDefinedAsUserFunctTester2 != null)
@@ -2320,13 +2293,11 @@ namespace ScratchpadCalculator
 				{
 					whileExpression = line.Substring(whilePosition + 6, newCommentValue - (whilePosition + 6));
 
-					wasDefinedAsUserVarTester = new UserDefVar();
 					whichUserVarTester = -1;
 					wasDefinedAsUserVarTester = findUserFunct(whileExpression, numberUserVars, UserVarList, ref whichUserVarTester); 		//find the userdef variables for the while exp
 					if (wasDefinedAsUserVarTester != null)
 						replaceNameWithValue(ref whileExpression, UserVarList, numberUserVars);
 
-					wasDefinedAsUserFunctTester = new UserDefVar();
 					whichUserFunctTester = -1;																				//throw away index
 						wasDefinedAsUserFunctTester = findUserFunct(whileExpression, numberUserFuncts, UserFunctList, ref whichUserFunctTester); //find the userdef fucnts for the while exp
 					if (wasDefinedAsUserFunctTester != null)
@@ -2470,8 +2441,7 @@ namespace ScratchpadCalculator
 				{
 					string firstPartDef = functList[i].Definition.Substring(0, equalsInDef);
 					int throwAway = -1;
-					UserDefVar functAssignsUserVar = new UserDefVar(); 
-						functAssignsUserVar = findUserFunct(firstPartDef, varListLength, varList, ref throwAway);
+					UserDefVar functAssignsUserVar = findUserFunct(firstPartDef, varListLength, varList, ref throwAway);
 					if (functAssignsUserVar == findVar)									//the .Function on the left is a userdef variable
 					{
 						tempList[tempLength] = functList[i];							//save this function to a temporary array

@@ -1353,7 +1353,6 @@ namespace ScratchpadCalculator
 		private int openHTMLFile(ref char[] HTMLChars, ref string[] HTML, string location)
 		{
 			int linesUsed = 0;
-			FileInfo fileinfo = new FileInfo(location);
 			string text;
 			StreamReader HTMLlines = new StreamReader(location);
 
@@ -1413,7 +1412,6 @@ namespace ScratchpadCalculator
 			
 			string outText = "";
 
-			string BasePath = System.IO.Path.GetTempPath();
 			string destination = System.IO.Path.GetTempPath() + "algebrapad.html";
 
 			textToHTMLConverter(activeChild.rTBInput.Lines, ref outText);
