@@ -1533,33 +1533,33 @@ namespace ScratchpadCalculator
 		{
 			modified = true;
 
-			FormParent thisform = (FormParent) this.MdiParent;
+			FormParent formParent = (FormParent) this.MdiParent;
 			if (rTBInput.CanUndo)
 			{
 				menuItemUndo.Enabled = true;
-				thisform.toolBarButtonUndo.Enabled = true;
+				formParent.toolBarButtonUndo.Enabled = true;
 			}
 			else
 			{
 				menuItemUndo.Enabled = false;
-				thisform.toolBarButtonUndo.Enabled = false;
+				formParent.toolBarButtonUndo.Enabled = false;
 			}
 
 			if (rTBInput.CanRedo)
 			{
 				menuItemRedo.Enabled = true;
-				thisform.toolBarButtonRedo.Enabled = true;
+				formParent.toolBarButtonRedo.Enabled = true;
 			}
 			else
 			{
 				menuItemRedo.Enabled = false;
-				thisform.toolBarButtonRedo.Enabled = false;
+				formParent.toolBarButtonRedo.Enabled = false;
 			}
 		}
 
 		private void FormChild_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			FormParent MDIthisform = (FormParent) this.MdiParent;
+			FormParent formParent = (FormParent) this.MdiParent;
 			bool cancelBool = false;
 			if (textModified)
 			{
@@ -1568,7 +1568,7 @@ namespace ScratchpadCalculator
 
 				if (result1 == System.Windows.Forms.DialogResult.Yes)
 				{
-					MDIthisform.menuItemSave_Click(sender, e);
+					formParent.menuItemSave_Click(sender, e);
 
 					if (textModified)
 						cancelBool = true;
@@ -1602,15 +1602,15 @@ namespace ScratchpadCalculator
 
 		private void FormChild_Closed(object sender, System.EventArgs e)
 		{
-			FormParent thisform = (FormParent) this.MdiParent;
-			Form [] activeChild = thisform.MdiChildren;
-			if (activeChild.Length > 1)
+			FormParent formParent = (FormParent) this.MdiParent;
+			Form [] children = formParent.MdiChildren;
+			if (children.Length > 1)
 			{
-				thisform.enableMenuAndToolbarItems();									//reverses actions of the function below
+				formParent.enableMenuAndToolbarItems();									//reverses actions of the function below
 			}
 			else
 			{
-				thisform.disableMenuAndToolbarItems();									//disables menu and toolbar items, when the only window is closed. c.f. fileOpen and fileNew
+				formParent.disableMenuAndToolbarItems();									//disables menu and toolbar items, when the only window is closed. c.f. fileOpen and fileNew
 			}
 		}
 
