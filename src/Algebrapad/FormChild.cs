@@ -2410,7 +2410,7 @@ namespace ScratchpadCalculator
 				int whichVar = -1;																//for findUserFunct
 
 				int whileInLine = lines[i].IndexOf("while ", 0, newCommentValue);					//create a protection from the while key word
-				if (whileInLine < 0)																//if there is no while keyword on this line
+				if (whileInLine < 0 || equalsInLine < whileInLine)									//if there is no while keyword on this line, or the loop's body assigns
 				{
 					int varKeyword = lines[i].IndexOf("var ", 0, newCommentValue);				//create a keyword protection for the var key word
 					int funct = lines[i].IndexOf("funct", 0, newCommentValue);					//create a keyword protection for the funct key word				

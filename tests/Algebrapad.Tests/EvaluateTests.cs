@@ -43,6 +43,7 @@ namespace Algebrapad.Tests
 		[InlineData("= 23.14", "funct p(a) = a*10", "pi + p(2)")]
 		[InlineData("= 6", "funct f(a, b) = a*2", "f(3)")]
 		[InlineData("= 2", "funct f(g(a)) = 2", "f(5)")]
+		[InlineData("= 192", "2+3", "var x = 5", "funct f(a) = a*a", "f(x)", "x := x + 1", "(x := x*2) while x < 100", "// a comment", "x")]	// the README's example
 		[InlineData("= 7", "funct g(a) = a*2", "funct h(a) = 1 + g(a)", "var n = 1", "funct w(a) = (n := n*2) while n < a", "h(3)")]
 		public void VariablesAndFunctionsSubstitute(string result, params string[] document)
 		{
